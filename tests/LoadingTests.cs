@@ -1,0 +1,27 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class LoadingTests
+{
+    [Fact]
+    public void FadeInThenFadeOutCallsBackOnceAndHidesWithTheDefaultBackground()
+    {
+        LoadingScene scene = new LoadingScene();
+        scene.loading.setBackground(scene.secondBackground);
+        scene.FadeIn();
+        Engine.Run(1f);
+        Assert.Equal(1f, scene.background.color.a);
+        Assert.Equal(1, scene.fadeInCalls);
+        Assert.Same(scene.secondBackground, scene.background.sprite);
+
+        scene.FadeOut();
+        Engine.Run(1f);
+        Assert.Equal(1, scene.fadeOutCalls);
+        Assert.Equal(1, scene.fadeInCalls);
+        Assert.False(scene.loading.gameObject.activeSelf);
+        Assert.Same(scene.defaultBackground, scene.background.sprite);
+        Assert.Equal(0f, scene.background.color.a);
+    }
+}
