@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>Blank art for the scenes, and the small steps a Unity scene file would hold.</summary>
@@ -17,5 +18,11 @@ public static class Placeholder
         if (parent != null) go.transform.SetParent(parent.transform, false);
         go.transform.localPosition = new Vector3(x, y, z);
         return go;
+    }
+
+    /// <summary>Sets a serialized private field, as the Inspector does.</summary>
+    public static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 }

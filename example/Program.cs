@@ -7,6 +7,7 @@ public static class Program
     static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
     {
         { "loading", () => new LoadingScene().Run() },
+        { "tunnel", () => new TunnelScene().Run() },
     };
 
     public static int Main(string[] args)

@@ -23,6 +23,11 @@ namespace UnityEngine
         /// <summary>Empties the world, as loading a new scene in a fresh run would.</summary>
         public static void Reset()
         {
+            foreach (GameObject o in objects)
+            {
+                o.destroyed = true;
+                foreach (Component c in o.components) c.destroyed = true;
+            }
             objects.Clear(); destroyQueue.Clear(); resources.Clear(); coroutines.Clear(); log.Clear();
             pressed = null; guiClick = null; frame = 0;
             Time.time = Time.deltaTime = 0;

@@ -1,0 +1,6 @@
+/// <summary>
+/// A note of a map.
+/// </summary>
+public interface INote
+{
+}
