@@ -8,6 +8,7 @@ public static class Program
     {
         { "loading", () => new LoadingScene().Run() },
         { "tunnel", () => new TunnelScene().Run() },
+        { "medal", () => new MedalScene().Run() },
     };
 
     public static int Main(string[] args)

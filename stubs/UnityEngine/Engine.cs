@@ -240,7 +240,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Engine).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
                     f.SetValue(dst, Map(f.GetValue(src), map));
                 }
@@ -263,7 +263,7 @@ namespace UnityEngine
                 foreach (object e in list) nl.Add(Map(e, map));
                 return nl;
             }
-            object n = Activator.CreateInstance(v.GetType(), true);
+            object n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
             CopyFields(v, n, map);
             return n;
         }
