@@ -9,6 +9,7 @@ public static class Program
         { "loading", () => new LoadingScene().Run() },
         { "tunnel", () => new TunnelScene().Run() },
         { "medal", () => new MedalScene().Run() },
+        { "music", () => new MusicScene().Run() },
     };
 
     public static int Main(string[] args)

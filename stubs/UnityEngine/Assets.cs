@@ -24,6 +24,26 @@ namespace UnityEngine
         public string text;
     }
 
+    public class AudioClip : Object
+    {
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name };
+        }
+    }
+
+    /// <summary>Plays nothing: a clip that is played stays playing until it is stopped or paused.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        bool playing, paused;
+        public bool isPlaying { get { return playing && !paused; } }
+        public void Play() { playing = true; paused = false; }
+        public void Stop() { playing = false; paused = false; }
+        public void Pause() { paused = true; }
+        public void UnPause() { paused = false; }
+    }
+
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject
