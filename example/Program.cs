@@ -10,6 +10,7 @@ public static class Program
         { "tunnel", () => new TunnelScene().Run() },
         { "medal", () => new MedalScene().Run() },
         { "music", () => new MusicScene().Run() },
+        { "package", () => new PackageScene().Run() },
     };
 
     public static int Main(string[] args)
