@@ -35,6 +35,8 @@ namespace UnityEngine
             if (t != null) { t.position = position; t.localRotation = rotation; }
             return copy;
         }
+        /// <summary>The stand-in loads no other scene, so every object stays.</summary>
+        public static void DontDestroyOnLoad(Object target) { }
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject go in Engine.LiveObjects())

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's global manager: the page shown, the save, the cloud save and the free-play pages.
+/// </summary>
+public class CGlobalMgr : CSingletonGlobal<CGlobalMgr>
+{
+    public enum Page { TITLE, FREE_PLAY }
+
+    public Page page;
+
+    CSaveMgr saveMgr;
+    NetworkSave networkSave;
+    CFreePlayMgr freePlay;
+
+    public static CGlobalMgr get()
+    {
+        return Instance;
+    }
+
+    public static CSaveMgr SaveMgr { get { return get().saveMgr; } }
+    public static NetworkSave NetworkSave { get { return get().networkSave; } }
+    public static CFreePlayMgr FreePlay { get { return get().freePlay; } }
+
+    void Awake()
+    {
+        saveMgr = new CSaveMgr();
+        networkSave = new NetworkSave();
+        freePlay = new CFreePlayMgr();
+    }
+}

@@ -1,0 +1,7 @@
+public enum EShopItemType
+{
+    BITS,
+    PREMIUM,
+    RANK,
+    PACKAGE
+}
