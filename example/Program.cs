@@ -8,6 +8,7 @@ public static class Program
     {
         { "loading", () => new LoadingScene().Run() },
         { "tunnel", () => new TunnelScene().Run() },
+        { "avatar", () => new AvatarScene().Run() },
         { "code", () => new CodeScene().Run() },
         { "medal", () => new MedalScene().Run() },
         { "music", () => new MusicScene().Run() },

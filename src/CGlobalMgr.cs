@@ -12,6 +12,7 @@ public class CGlobalMgr : CSingletonGlobal<CGlobalMgr>
     CSaveMgr saveMgr;
     NetworkSave networkSave;
     CFreePlayMgr freePlay;
+    AssetBundleManagerUI assetBundleManagerUI;
 
     public static CGlobalMgr get()
     {
@@ -21,11 +22,13 @@ public class CGlobalMgr : CSingletonGlobal<CGlobalMgr>
     public static CSaveMgr SaveMgr { get { return get().saveMgr; } }
     public static NetworkSave NetworkSave { get { return get().networkSave; } }
     public static CFreePlayMgr FreePlay { get { return get().freePlay; } }
+    public static AssetBundleManagerUI AssetBundleManagerUI { get { return get().assetBundleManagerUI; } }
 
     void Awake()
     {
         saveMgr = new CSaveMgr();
         networkSave = new NetworkSave();
         freePlay = new CFreePlayMgr();
+        assetBundleManagerUI = new AssetBundleManagerUI();
     }
 }
