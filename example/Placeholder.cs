@@ -25,4 +25,10 @@ public static class Placeholder
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
+
+    /// <summary>Reads a private field, to show what a script keeps to itself.</summary>
+    public static object Get(object target, string field)
+    {
+        return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+    }
 }

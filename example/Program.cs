@@ -6,13 +6,17 @@ public static class Program
 {
     static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
     {
-        { "loading", () => new LoadingScene().Run() },
-        { "tunnel", () => new TunnelScene().Run() },
         { "avatar", () => new AvatarScene().Run() },
+        { "ball", () => new BallScene().Run() },
         { "code", () => new CodeScene().Run() },
+        { "labels", () => new LabelsScene().Run() },
+        { "loading", () => new LoadingScene().Run() },
         { "medal", () => new MedalScene().Run() },
         { "music", () => new MusicScene().Run() },
         { "package", () => new PackageScene().Run() },
+        { "platform", () => new PlatformScene().Run() },
+        { "slider", () => new SliderScene().Run() },
+        { "tunnel", () => new TunnelScene().Run() },
     };
 
     public static int Main(string[] args)

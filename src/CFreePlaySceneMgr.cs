@@ -1,12 +1,29 @@
 using UnityEngine;
 
 /// <summary>
-/// The free-play scene.
+/// The free-play scene: the selected song's level, shown by the ball's colour.
 /// </summary>
 public class CFreePlaySceneMgr : CSingleton<CFreePlaySceneMgr>
 {
+    public CFP_SBBall ball;
+    public EMapLevelName songLevel;
+
+    /// <summary>
+    /// One colour per level, in EMapLevelName order.
+    /// </summary>
+    public Color[] levelColors;
+
     public static GameObject InstanceGameObject
     {
         get { return Instance.gameObject; }
+    }
+
+    /// <summary>
+    /// Moves the selected song to its next level, back to the first after the last.
+    /// </summary>
+    public void setSongLevel()
+    {
+        songLevel = (EMapLevelName)(((int)songLevel + 1) % System.Enum.GetValues(typeof(EMapLevelName)).Length);
+        ball.setLevel(levelColors[(int)songLevel], (int)songLevel);
     }
 }
