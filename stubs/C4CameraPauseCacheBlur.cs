@@ -1,9 +1,7 @@
+// Stands in for the camera effect that caches the rendered frame and blurs it. Rendering is not
+// rebuilt here: this keeps the settings and whether the blur cache is on, so a run can read them.
 using UnityEngine;
 
-/// <summary>
-/// Stands in for the camera effect that caches the rendered frame and blurs it. Rendering is not
-/// rebuilt here: this keeps the settings and whether the blur cache is on, so a run can read them.
-/// </summary>
 public class C4CameraPauseCacheBlur : MonoBehaviour
 {
     public int totalBlurFrameNum;
