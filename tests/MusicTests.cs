@@ -39,7 +39,7 @@ public class MusicTests
     }
 
     [Fact]
-    public void ScrollLimitIsTwoRowsForOneEntryAndFollowsTheCountForThree()
+    public void ScrollLimitIsTwoRowsForOneEntryAndFollowsTheCountForThreeAndANoticeDragScrolls()
     {
         MusicScene one = new MusicScene(1);
         Engine.Step();
@@ -51,6 +51,15 @@ public class MusicTests
         Assert.Equal(326, three.scroller.transform.localPosition.y);
         three.DragPage(-1000);
         Assert.Equal(0, three.scroller.transform.localPosition.y);
+
+        Engine.Press(three.Row(0).musicLevelController.levels[2]);
+        Engine.Drag(Input.mousePosition + new Vector3(0, 150, 0));
+        Engine.Release();
+        Assert.Equal(150, three.scroller.transform.localPosition.y);
+        Assert.Null(three.levelClicked);
+        Engine.Click(three.Row(0).musicLevelController.levels[2]);
+        Assert.Equal(EMapLevelName.HARD, three.levelClicked.Value.level);
+        Assert.Same(three.data[0], three.levelClicked.Value.musicData);
     }
 
     [Fact]
