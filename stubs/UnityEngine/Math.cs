@@ -2,7 +2,6 @@
 // Inspector attributes, as the game's scripts use them.
 using System;
 using System.Globalization;
-using System.Linq;
 
 namespace UnityEngine
 {

@@ -51,27 +51,23 @@ namespace UnityEngine
         public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
     }
 
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
+    public class Texture : Object { }
 
+    /// <summary>Keeps no pixels; a sprite takes its size from its rect.</summary>
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; name = "Texture2D"; }
+        public Texture2D(int width, int height) { name = "Texture2D"; }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
+        Rect rect;
         Vector2 pivot;
         float pixelsPerUnit;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture.name };
+            return new Sprite { rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture.name };
         }
 
         /// <summary>In the sprite's own units, pivot at the origin.</summary>
