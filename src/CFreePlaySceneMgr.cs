@@ -19,6 +19,15 @@ public class CFreePlaySceneMgr : CSingleton<CFreePlaySceneMgr>
     }
 
     /// <summary>
+    /// The game is on the free-play page, which shows its first page.
+    /// </summary>
+    void Start()
+    {
+        CGlobalMgr.get().page = CGlobalMgr.Page.FREE_PLAY;
+        CGlobalMgr.FreePlay.load(gameObject, 0, null);
+    }
+
+    /// <summary>
     /// Moves the selected song to its next level, back to the first after the last.
     /// </summary>
     public void setSongLevel()

@@ -31,4 +31,12 @@ public class CGlobalMgr : CSingletonGlobal<CGlobalMgr>
         freePlay = new CFreePlayMgr();
         assetBundleManagerUI = new AssetBundleManagerUI();
     }
+
+    /// <summary>
+    /// With the save loaded, finishes the code entries whose commit could not be sent.
+    /// </summary>
+    void Start()
+    {
+        CDnxServer.Instance.checkAllLocalRecord();
+    }
 }

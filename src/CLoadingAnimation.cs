@@ -68,7 +68,7 @@ public class CLoadingAnimation : MonoBehaviour
         if (timer < time)
         {
             timer += Time.deltaTime;
-            if (timer > time)
+            if (timer >= time)
             {
                 timer = time;
 

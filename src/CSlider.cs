@@ -84,7 +84,7 @@ public class CSlider : MonoBehaviour {
 	}
 
 	void ButtonHit(int index) {
-		index = Mathf.Clamp(index, 0, NumberOfNode);
+		index = Mathf.Clamp(index, 0, NumberOfNode - 1);
 		// OnChanged fires only when the stop actually changes, so hitting the current stop again
 		// is silent.
 		if(lastIndex != index) {
@@ -130,7 +130,7 @@ public class CSlider : MonoBehaviour {
 		Button rButton = RightNode.GetComponent<Button>();
 		rButton.onClick.RemoveAllListeners();
 		rButton.onClick.AddListener(delegate {
-			ButtonHit(numberOfNode - 1);
+			ButtonHit(NumberOfNode - 1);
 		});
 
 		int _countMid = Mathf.Max(0, NumberOfNode - 2);

@@ -29,6 +29,21 @@ public class CodeTests
     }
 
     [Fact]
+    public void ABadlyFormedCodeOrNoNetworkIsRefusedBeforeTheServer()
+    {
+        CodeScene scene = new CodeScene();
+        scene.Enter("");
+        Assert.Equal(CMultiLangMgr.getString("_error_entry_format_error"), scene.Last);
+        scene.Enter("AB-12");
+        Assert.Equal(CMultiLangMgr.getString("_error_entry_format_error"), scene.Last);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        scene.Enter("GIFT2026");
+        Assert.Equal(CMultiLangMgr.getString("_error_network_error"), scene.Last);
+        Assert.Empty(scene.server.requests);
+        scene.server.Stop();
+    }
+
+    [Fact]
     public void EachServerErrorShowsItsMessage()
     {
         CodeScene scene = new CodeScene();
@@ -85,8 +100,8 @@ public class CodeTests
         scene.dnx.codeEntry("PREMIUM1");
         scene.Settle();
         Assert.Equal(Save.PlayerInfo.FULL, Save.PlayerInfo.FullVersion);
-        CGlobalMgr.get().page = CGlobalMgr.Page.FREE_PLAY;
-        CGlobalMgr.FreePlay.load(new GameObject("FreePlay").AddComponent<CFreePlaySceneMgr>().gameObject, 2, null);
+        new GameObject("FreePlayScene").AddComponent<CFreePlaySceneMgr>();
+        Engine.Step();
         CFreePlayPage page = CGlobalMgr.FreePlay.get();
         scene.dnx.codeEntry("PACK2");
         scene.Settle();
@@ -95,7 +110,7 @@ public class CodeTests
         scene.PressOK();
         Assert.Empty(scene.Boxes());
         Assert.NotSame(page, CGlobalMgr.FreePlay.get());
-        Assert.Equal(2, CGlobalMgr.FreePlay.get().pageType);
+        Assert.Equal(0, CGlobalMgr.FreePlay.get().pageType);
         Assert.Equal(2, CGlobalMgr.NetworkSave.uploads);
         scene.server.Stop();
     }
@@ -120,7 +135,6 @@ public class CodeTests
         CGlobalMgr.SaveMgr.Save();
 
         CodeScene restarted = new CodeScene(scene.saveDir, scene.server);
-        restarted.dnx.checkAllLocalRecord();
         restarted.Settle();
         Assert.Equal(300, Save.PlayerInfo.Bits);
         Assert.True(Save.PurchaseRecord.records[0].Finished);

@@ -23,5 +23,13 @@ public class LoadingTests
         Assert.False(scene.loading.gameObject.activeSelf);
         Assert.Same(scene.defaultBackground, scene.background.sprite);
         Assert.Equal(0f, scene.background.color.a);
+
+        scene.FadeIn();
+        Engine.Run(0.75f, 1f / 30f);
+        scene.FadeOut();
+        Engine.Run(0.75f, 1f / 30f);
+        Assert.Equal(2, scene.fadeInCalls);
+        Assert.Equal(2, scene.fadeOutCalls);
+        Assert.False(scene.loading.gameObject.activeSelf);
     }
 }

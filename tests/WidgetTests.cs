@@ -10,7 +10,7 @@ public class WidgetTests
     {
         SliderScene scene = new SliderScene();
         Engine.Step();
-        scene.DragKnob(250);
+        scene.DragKnob(150);
         Engine.Run(1f);
         Assert.Equal(new[] { 1 }, scene.changes);
         Assert.Equal(200, scene.knob.localPosition.x, 1);
@@ -44,6 +44,23 @@ public class WidgetTests
         scene.slider.SetWidth(400, 2);
         Assert.DoesNotContain(scene.Mid("MidNode"), n => n.gameObject.activeSelf);
         Assert.Equal(1, scene.Mid("MidLink").Count(l => l.gameObject.activeSelf));
+
+        scene.slider.SetWidth(400, 1);
+        scene.right.GetComponent<Button>().onClick.Invoke();
+        Engine.Run(1f);
+        Assert.Equal(new[] { 3, 1 }, scene.changes);
+        Assert.Equal(400, scene.knob.localPosition.x, 1);
+
+        scene.slider.SetWidth(600, 4);
+        scene.right.GetComponent<Button>().onClick.Invoke();
+        Engine.Run(1f);
+        scene.slider.SetWidth(300, 3);
+        scene.slider.ButtonNodeOnMouseDown();
+        scene.slider.ButtonNodeOnMouseUp();
+        Engine.Run(1f);
+        Assert.Equal(new[] { 3, 1, 3, 2 }, scene.changes);
+        Assert.Equal("Caption Hard", scene.Caption);
+        Assert.Equal(300, scene.knob.localPosition.x, 1);
     }
 
     [Fact]
