@@ -110,7 +110,7 @@ public class MusicScene
 
     public C4_ShopUI_MusicHolderManager Row(int row) { return page.holderGameObjectList[row].GetComponentInChildren<C4_ShopUI_MusicHolderManager>(); }
 
-    public string Levels(int row, Func<int, bool> pick)
+    public string Levels(Func<int, bool> pick)
     {
         return string.Join(" ", Enumerable.Range(0, 5).Where(pick).Select(i => levelNames[i]));
     }
@@ -124,8 +124,8 @@ public class MusicScene
             r.setNameSpriteScript.gameObject.activeSelf ? "sprite \"" + r.setNameSpriteScript.GetComponent<SpriteRenderer>().sprite.name + "\"" : "text \"" + r.setNameTextMeshScript.GetComponent<TextMesh>().text + "\"",
             r.DescTextMesh.gameObject.activeSelf ? "\"" + r.DescTextMesh.text + "\"" : "none",
             r.setPriceTypeIconScript.GetComponent<SpriteRenderer>().sprite.name, r.setPriceStringScript.GetComponent<TextMesh>().text,
-            Levels(row, i => levels.highlights[i].activeSelf), Levels(row, i => levels.levels[i].activeSelf),
-            Levels(row, i => levels.levels[i].activeSelf && levels.locks[i].activeSelf),
+            Levels(i => levels.highlights[i].activeSelf), Levels(i => levels.levels[i].activeSelf),
+            Levels(i => levels.levels[i].activeSelf && levels.locks[i].activeSelf),
             r.switchSpriteScript.GetComponent<SpriteRenderer>().sprite.name, r.audioPlayer.AudioClipID);
     }
 

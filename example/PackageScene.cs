@@ -9,7 +9,7 @@ public class PackageScene
     public C4_ShopUI_PageScroller scroller;
     public C4_Shop_UI_AudioManager audio;
     public C4_ShopUI_PackageDataScriptableObject[] data;
-    public C4_ShopUI_PackageDataScriptableObject bought, detailed;
+    public C4_ShopUI_PackageDataScriptableObject bought;
 
     public PackageScene()
     {
@@ -100,7 +100,6 @@ public class PackageScene
 
     public void Run()
     {
-        page.OnBuyButtonPressed += d => Console.WriteLine("  buy event: \"{0}\"", d.packageNameString);
         Engine.Step();
         Console.WriteLine("Rows built (scroll limit {0}):", scroller.lowerLimit);
         for (int row = 0; row < data.Length; row++)
@@ -124,6 +123,7 @@ public class PackageScene
         Engine.Run(1f);
         Console.WriteLine("Detail on \"Duo Pack\": {0}; preview playing {1}, BGM playing {2}", State(1), Players(0)[1].AudioSource.isPlaying, audio.BGM.isPlaying);
         Press(Buttons(1).buyButtonHolder);
+        Console.WriteLine("  buy event: \"{0}\"", bought.packageNameString);
         GameObject text = new GameObject("Setters");
         TextMesh mesh = text.AddComponent<TextMesh>();
         text.AddComponent<C4_ShopUI_PackagePage_SetPackageName>().SetPackageName("Starter Pack");

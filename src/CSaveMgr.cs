@@ -32,11 +32,6 @@ public class CSaveMgr
     public void Save()
     {
         Directory.CreateDirectory(Application.persistentDataPath);
-        File.WriteAllText(path, ToJson());
-    }
-
-    public string ToJson()
-    {
-        return JsonSerializer.Serialize(saveData, options);
+        File.WriteAllText(path, JsonSerializer.Serialize(saveData, options));
     }
 }

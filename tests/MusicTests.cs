@@ -33,9 +33,9 @@ public class MusicTests
         Assert.True(scene.Row(2).DescTextMesh.gameObject.activeSelf);
         Assert.Equal("frag icon", scene.Row(1).setPriceTypeIconScript.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("bit icon", scene.Row(2).setPriceTypeIconScript.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Equal("hard", scene.Levels(1, i => scene.Row(1).musicLevelController.highlights[i].activeSelf));
-        Assert.Equal("casual normal hard mega", scene.Levels(1, i => scene.Row(1).musicLevelController.levels[i].activeSelf));
-        Assert.Equal("mega", scene.Levels(1, i => scene.Row(1).musicLevelController.locks[i].activeSelf));
+        Assert.Equal("hard", scene.Levels(i => scene.Row(1).musicLevelController.highlights[i].activeSelf));
+        Assert.Equal("casual normal hard mega", scene.Levels(i => scene.Row(1).musicLevelController.levels[i].activeSelf));
+        Assert.Equal("mega", scene.Levels(i => scene.Row(1).musicLevelController.locks[i].activeSelf));
     }
 
     [Fact]

@@ -77,13 +77,19 @@ namespace UnityEngine
         }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
-    /// <summary>Set by the host.</summary>
+    /// <summary>Set by the host; each new run starts from the defaults.</summary>
     public static class Application
     {
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "persistent");
+        public static NetworkReachability internetReachability { get; set; }
+        public static string persistentDataPath { get; set; }
+
+        internal static void Reset()
+        {
+            internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            persistentDataPath = Path.Combine(Path.GetTempPath(), "persistent");
+        }
     }
 
     /// <summary>A real HTTP GET; a coroutine that yields it goes on once it is done.</summary>

@@ -32,7 +32,7 @@ namespace UnityEngine
             pressed = null; guiClick = null; frame = 0;
             Time.time = Time.deltaTime = 0;
             Shader.Reset();
-            Random.InitState(0);
+            Application.Reset();
             Input.mousePosition = Vector3.zero;
             Screen.width = 1920; Screen.height = 1080;
         }
@@ -203,14 +203,7 @@ namespace UnityEngine
         internal static Object Instantiate(Object original)
         {
             if (original is Material mat) return new Material(mat);
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, new Dictionary<object, object>());
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject src = (GameObject)original;
             Dictionary<object, object> map = new Dictionary<object, object>();
             GameObject root = CloneTree(src, null, map);
             foreach (KeyValuePair<object, object> pair in map.ToList())
@@ -284,14 +277,14 @@ namespace UnityEngine
             if (pressed != null) SendToObject(pressed, "OnMouseDrag");
         }
 
-        /// <summary>The mouse comes up, over the pressed object or not: OnMouseUp, and OnMouseUpAsButton when over it.</summary>
-        public static void Release(bool overPressed = true)
+        /// <summary>The mouse comes up over the pressed object: OnMouseUp, and OnMouseUpAsButton.</summary>
+        public static void Release()
         {
             GameObject go = pressed;
             pressed = null;
             if (go == null || !go.live) return;
             SendToObject(go, "OnMouseUp");
-            if (overPressed && HasCollider(go)) SendToObject(go, "OnMouseUpAsButton");
+            if (HasCollider(go)) SendToObject(go, "OnMouseUpAsButton");
         }
 
         /// <summary>Press and release on go.</summary>

@@ -27,7 +27,7 @@ namespace UnityEngine
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
         Dictionary<string, float> floats = new Dictionary<string, float>();
         HashSet<string> keywords = new HashSet<string>();
-        public Texture mainTexture;
+        public Texture2D mainTexture;
         public Vector2 mainTextureOffset;
 
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : "Material"; }
@@ -46,15 +46,11 @@ namespace UnityEngine
         public Color GetColor(string name) { return colors.TryGetValue(name, out Color v) ? v : default(Color); }
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0; }
-        public void EnableKeyword(string keyword) { keywords.Add(keyword); }
         public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
     }
 
-    public class Texture : Object { }
-
     /// <summary>Keeps no pixels; a sprite takes its size from its rect.</summary>
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
         public Texture2D(int width, int height) { name = "Texture2D"; }
     }
