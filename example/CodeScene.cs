@@ -20,7 +20,6 @@ public class CodeScene
         Engine.Reset();
         this.saveDir = saveDir ?? Path.Combine(Path.GetTempPath(), "rhythm-save-" + Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = this.saveDir;
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         new GameObject("GlobalMgr").AddComponent<CGlobalMgr>();
         this.server = server ?? new CodeServer();
         dnx = CDnxServer.Instance;
