@@ -55,6 +55,10 @@ public class AvatarScene
         view.SetFront("");
         Engine.Run(0.1f);
         Console.WriteLine("Empty front id: " + Pieces());
+        view.SetFront("f002");
+        view.SetFront("");
+        Engine.Run(0.1f);
+        Console.WriteLine("Front f002, cleared before it loaded: " + Pieces());
         GameObject background = view.Background;
         view.SetBackground("b001");
         Engine.Run(0.1f);

@@ -228,7 +228,7 @@ public class BGA_SharedTunnelMasterManager : CSingleton<BGA_SharedTunnelMasterMa
         float timePassed = 0;
         Shader.EnableKeyword("DamageTexLerp_ON");
         var originalRimColor = OpaqueTunnelSharedMaterial.GetColor("_RimColor");
-        var originalCamClearColor = BGACamera.backgroundColor;
+        var originalCamClearColor = originalFogColor;
         // Fades from the damage colours back to the saved ones over rimColorRecoverTime seconds.
         while (timePassed < rimColorRecoverTime && !needRestartTakeDamageCoroutine)
         {

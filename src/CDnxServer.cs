@@ -46,7 +46,7 @@ public class CDnxServer : CSingletonGlobal<CDnxServer>
         CUI_MessageBox mb = CUILayer.MessageBoxNoBtn(CMultiLangMgr.getString("_mess_wait"));
         var orderID = CGlobalMgr.SaveMgr.saveData.sysinfo0.identifier.ToString();
         var u = string.Format(this.addEntryUrl,code,orderID);
-        WWW w = new WWW(u);
+        using WWW w = new WWW(u);
         yield return w;
 
         if (string.IsNullOrEmpty(w.error))
@@ -169,6 +169,9 @@ public class CDnxServer : CSingletonGlobal<CDnxServer>
                                 CUILayer.MessageBoxOK(CMultiLangMgr.getString("_error_code_error"));
                             }
                             break;
+                        default:
+                            CUILayer.MessageBoxOK(CMultiLangMgr.getString("_error_code_error"));
+                            break;
                     }                    
                 }
                 else
@@ -216,7 +219,7 @@ public class CDnxServer : CSingletonGlobal<CDnxServer>
     {
         CUI_MessageBox mb = CUILayer.MessageBoxNoBtn(CMultiLangMgr.getString("_mess_wait"));
         var u = string.Format(this.commitCodeUrl,code,orderID);
-        WWW w = new WWW(u);
+        using WWW w = new WWW(u);
         yield return w;
 
         if (string.IsNullOrEmpty(w.error))

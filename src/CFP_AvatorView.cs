@@ -35,7 +35,7 @@ public class CFP_AvatorView : MonoBehaviour {
 		// Stops the coroutine by name to cancel an earlier load. This only affects coroutines
 		// started with that name as a string.
 		StopCoroutine("SetAvatorCoroutine");
-		StartCoroutine(SetAvatorCoroutine(id));
+		StartCoroutine("SetAvatorCoroutine", id);
 	}
 
 	public void SetTitle(string id)
@@ -50,7 +50,7 @@ public class CFP_AvatorView : MonoBehaviour {
 		// An empty or null id removes the title rather than loading one.
 		if (!string.IsNullOrEmpty(id)) 
 		{
-			StartCoroutine(SetTitleCoroutine(id));
+			StartCoroutine("SetTitleCoroutine", id);
 		}
 		else
 		{
@@ -71,7 +71,7 @@ public class CFP_AvatorView : MonoBehaviour {
 		StopCoroutine("SetBackgroundCoroutine");
 		if (!string.IsNullOrEmpty(id)) 
 		{
-			StartCoroutine(SetBackgroundCoroutine(id));
+			StartCoroutine("SetBackgroundCoroutine", id);
 		}
 		else
 		{
@@ -92,7 +92,7 @@ public class CFP_AvatorView : MonoBehaviour {
 		StopCoroutine("SetFrontCoroutine");
 		if (!string.IsNullOrEmpty(id)) 
 		{
-			StartCoroutine(SetFrontCoroutine(id));
+			StartCoroutine("SetFrontCoroutine", id);
 		}
 		else
 		{

@@ -23,7 +23,9 @@ public class CPlatfromObjectEnable : MonoBehaviour
     {
         Platfrom platfrom = Platfrom.GPG;
 
-		platfrom = Platfrom.GPG;
+#if UNITY_IOS
+		platfrom = Platfrom.IOS;
+#endif
 
         // Every matching entry calls SetActive, so the last match decides.
         for (int i = 0; i < platfromObj.Length; i++)

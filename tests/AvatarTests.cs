@@ -59,4 +59,20 @@ public class AvatarTests
         Assert.Same(background, scene.view.Background);
         Assert.Equal(2, scene.view.GetComponentsInChildren<SpriteRenderer>().Length);
     }
+
+    [Fact]
+    public void APieceClearedWhileItLoadsStaysCleared()
+    {
+        AvatarScene scene = new AvatarScene();
+        scene.view.SetTitle("t001");
+        scene.view.SetTitle("");
+        scene.view.SetBackground("b001");
+        scene.view.SetBackground(null);
+        scene.view.SetFront("f001");
+        scene.view.SetFront("");
+        Engine.Run(0.1f);
+        Assert.Null(scene.view.Title);
+        Assert.Null(scene.view.Background);
+        Assert.Null(scene.view.Front);
+    }
 }

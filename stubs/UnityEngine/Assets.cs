@@ -93,7 +93,7 @@ namespace UnityEngine
     }
 
     /// <summary>A real HTTP GET; a coroutine that yields it goes on once it is done.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         Task<(string text, string error)> request;
@@ -117,5 +117,7 @@ namespace UnityEngine
         public bool isDone { get { return request.IsCompleted; } }
         public string text { get { return request.Result.text; } }
         public string error { get { return request.Result.error; } }
+        /// <summary>The request holds no native resources here, so there is nothing to free.</summary>
+        public void Dispose() { }
     }
 }

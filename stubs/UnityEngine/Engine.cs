@@ -87,13 +87,18 @@ namespace UnityEngine
                 if (!c.done) Advance(c);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name = null)
         {
-            Coroutine c = new Coroutine { owner = owner };
+            Coroutine c = new Coroutine { owner = owner, name = name };
             c.stack.Push(routine);
             coroutines.Add(c);
             Advance(c);
             return c;
+        }
+
+        internal static void StopCoroutine(MonoBehaviour owner, string name)
+        {
+            foreach (Coroutine c in coroutines.Where(c => c.owner == owner && c.name == name).ToList()) { c.done = true; coroutines.Remove(c); }
         }
 
         static void Advance(Coroutine c)
@@ -304,6 +309,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
+        internal string name;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int frame;

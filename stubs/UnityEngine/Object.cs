@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -141,11 +142,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-        /// <summary>
-        /// Unity stops only coroutines started by StartCoroutine(string), and nothing here starts one
-        /// that way, so there is nothing to stop.
-        /// </summary>
-        public void StopCoroutine(string methodName) { }
+        /// <summary>Calls the named method, private ones included, and runs it under that name.</summary>
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, new[] { value }), methodName);
+        }
+
+        /// <summary>Stops only coroutines started by StartCoroutine(string, object), as in Unity.</summary>
+        public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, methodName); }
     }
 
     public class Transform : Component
