@@ -42,15 +42,15 @@ public class C4_ShopUI_PackagePageManager : C4_ShopUI_BuyableObjectBaseManagerWi
         GameObject packagePrefab = (GameObject)GameObject.Instantiate(packagePrefabExcludeSongIcon, Vector3.zero, Quaternion.identity);
         packagePrefab.transform.parent = newHolder.transform;
         packagePrefab.transform.localPosition = new Vector3(960f, 0f, 1f);
-        C4_ShopUI_PackageHolderManager packageRelatedPageManager = packagePrefab.GetComponent<C4_ShopUI_PackageHolderManager>();
-        packageRelatedPageManager.audioPlayersHolder = newHolder.AddComponent<C4_ShopUI_AudioPlayersHolder>();
-        C4_ShopUI_PackagePrefabButtonsReference packagePrefabButtonsReference = packageRelatedPageManager.packagePrefabButtonReference;
+        C4_ShopUI_PackageHolderManager packageHolderManager = packagePrefab.GetComponent<C4_ShopUI_PackageHolderManager>();
+        packageHolderManager.audioPlayersHolder = newHolder.AddComponent<C4_ShopUI_AudioPlayersHolder>();
+        C4_ShopUI_PackagePrefabButtonsReference packagePrefabButtonsReference = packageHolderManager.packagePrefabButtonReference;
 
         // An empty song list yields a row with no icons and no audio players.
         GameObject[] songIcons = new GameObject[concreteBuyableScriptableObject.songDataList.Length];
 
         C4_Shop_UI_AudioPlayer[] songIconAudioPlayersAttachedScripts = new C4_Shop_UI_AudioPlayer[concreteBuyableScriptableObject.songDataList.Length];
-        packageRelatedPageManager.audioPlayers = songIconAudioPlayersAttachedScripts;
+        packageHolderManager.audioPlayers = songIconAudioPlayersAttachedScripts;
 
         for (int i = 0; i < concreteBuyableScriptableObject.songDataList.Length; i++)
         {
@@ -73,11 +73,11 @@ public class C4_ShopUI_PackagePageManager : C4_ShopUI_BuyableObjectBaseManagerWi
         }
 
         packagePrefab.GetComponent<C4_ShopUI_PackagePrefabAnimator>().songIcons = songIcons;
-        packageRelatedPageManager.audioPlayersHolder.audioPlayers = songIconAudioPlayersAttachedScripts;
-        packageRelatedPageManager.packageDataHolder = newHolder.AddComponent<C4_ShopUI_PackageDataHolder>();
-        packageRelatedPageManager.packageDataHolder.packageDataScriptableObject = concreteBuyableScriptableObject;
+        packageHolderManager.audioPlayersHolder.audioPlayers = songIconAudioPlayersAttachedScripts;
+        packageHolderManager.packageDataHolder = newHolder.AddComponent<C4_ShopUI_PackageDataHolder>();
+        packageHolderManager.packageDataHolder.packageDataScriptableObject = concreteBuyableScriptableObject;
       
-        packagePrefabButtonsReference.dataHolder = packageRelatedPageManager.packageDataHolder;
+        packagePrefabButtonsReference.dataHolder = packageHolderManager.packageDataHolder;
    
         packagePrefabButtonsReference.onBuyButtonPressEvent += actionToBuyButtonPress;
         packagePrefabButtonsReference.onDetailButtonPressEvent += actionToDetailButtonPress;
@@ -120,18 +120,18 @@ public class C4_ShopUI_PackagePageManager : C4_ShopUI_BuyableObjectBaseManagerWi
     {
         C4_Shop_UI_AudioPlayer[] targetRowIconsWithAudioPlayer = holderGameObjectList[targetRow].GetComponent<C4_ShopUI_AudioPlayersHolder>().audioPlayers;
 
-        bool muasic = true;
+        bool noSongIsPlaying = true;
 
         foreach (C4_Shop_UI_AudioPlayer aplayer in targetRowIconsWithAudioPlayer)
         {
             if (aplayer.AudioSource.isPlaying)
             {
-                muasic = false;
+                noSongIsPlaying = false;
                 break;
             }
         }
 
-        if (muasic)
+        if (noSongIsPlaying)
         {
             CSingleton<C4_Shop_UI_AudioManager>.Instance.StopAllAudioPlayerAndContinueBGM();
         }
@@ -142,12 +142,12 @@ public class C4_ShopUI_PackagePageManager : C4_ShopUI_BuyableObjectBaseManagerWi
     {
         GameObject targetHolder = holderGameObjectList[row];
         C4_ShopUI_PackageDataScriptableObject buyableScriptableObject = concreteBuyableScriptableObjectList[row];
-        C4_ShopUI_PackageHolderManager packageRelatedPageManager = targetHolder.GetComponentInChildren<C4_ShopUI_PackageHolderManager>();
+        C4_ShopUI_PackageHolderManager packageHolderManager = targetHolder.GetComponentInChildren<C4_ShopUI_PackageHolderManager>();
 
         // The text name is used for the holder's name even when a sprite name is shown.
         targetHolder.name = "package - " + buyableScriptableObject.packageNameString;
 
-        C4_ShopUI_PackagePrefabButtonsReference packagePrefabButtonsReference = packageRelatedPageManager.packagePrefabButtonReference;
+        C4_ShopUI_PackagePrefabButtonsReference packagePrefabButtonsReference = packageHolderManager.packagePrefabButtonReference;
         // Both the sprite and the text are assigned; which one shows depends on whether the sprite
         // is null.
         packagePrefabButtonsReference.nameSprite.sprite = buyableScriptableObject.packageNameSprite;
