@@ -23,12 +23,12 @@ public class C4_ShopUI_MusicPageManager : C4_ShopUI_BuyableObjectBaseManager<C4_
         Vector3 targetLocalPosition = new Vector3(0f, (float)C4_ShopUI_Utility.GetWorldHeight(row, C4_ShopUI_Utility.DEFAULT_ROWHEIGHT), 0f);
         newHolder.transform.parent = base.transform;
         newHolder.transform.localPosition = targetLocalPosition;
-        GameObject MusicPrefab_upper = (GameObject)GameObject.Instantiate(this.musicPrefab, Vector3.zero, Quaternion.identity);
-        MusicPrefab_upper.transform.parent = newHolder.transform;
+        GameObject newMusicPrefab = (GameObject)GameObject.Instantiate(this.musicPrefab, Vector3.zero, Quaternion.identity);
+        newMusicPrefab.transform.parent = newHolder.transform;
         // The prefab is offset 960 to the right inside its holder, so the holder's x of 0 marks
         // the row's left edge.
-        MusicPrefab_upper.transform.localPosition = new Vector3(960f, 0, 1);
-        C4_ShopUI_MusicHolderManager musicHolderManagerScript = MusicPrefab_upper.GetComponent<C4_ShopUI_MusicHolderManager>();
+        newMusicPrefab.transform.localPosition = new Vector3(960f, 0, 1);
+        C4_ShopUI_MusicHolderManager musicHolderManagerScript = newMusicPrefab.GetComponent<C4_ShopUI_MusicHolderManager>();
         // These components go on the holder rather than the prefab, so lookups on the holder, such
         // as GetComponent<C4_ShopUI_AudioPlayersHolder>(), find them.
         musicHolderManagerScript.audioPlayersHolder = newHolder.AddComponent<C4_ShopUI_AudioPlayersHolder>();
@@ -37,7 +37,7 @@ public class C4_ShopUI_MusicPageManager : C4_ShopUI_BuyableObjectBaseManager<C4_
         // several would use only the first one.
         musicHolderManagerScript.audioPlayer = musicHolderManagerScript.GetComponentInChildren<C4_Shop_UI_AudioPlayer>();
         musicHolderManagerScript.switchSpriteScript = musicHolderManagerScript.GetComponentInChildren<C4_ShopUI_SongIconSwitchSprite>();
-        C4_ShopUIMusicLevelAddUnlockNotice[] musicAddNoticeScripts = MusicPrefab_upper.GetComponentsInChildren<C4_ShopUIMusicLevelAddUnlockNotice>();
+        C4_ShopUIMusicLevelAddUnlockNotice[] musicAddNoticeScripts = newMusicPrefab.GetComponentsInChildren<C4_ShopUIMusicLevelAddUnlockNotice>();
 
         // Every level notice in the prefab reports clicks through this manager and scrolls the
         // page owned by the shared scroller.
