@@ -16,13 +16,13 @@ public class CLoadingIcon_Flick : MonoBehaviour
         timer += 1f / 60f;
         timer = timer % Flicktime;
 
-        float d;
+        float alpha;
 
-        float test = Mathf.Sin(timer / Flicktime * Mathf.PI * 2);
+        float wave = Mathf.Sin(timer / Flicktime * Mathf.PI * 2);
 
         // The sine wave maps into the range 0.2 to 1.0.
-        d = test * 0.4f + 0.6f;
+        alpha = wave * 0.4f + 0.6f;
 
-        sprite.color = Color * new Color(1, 1, 1, d);
+        sprite.color = Color * new Color(1, 1, 1, alpha);
     }
 }
