@@ -20,10 +20,10 @@ public class C4_ShopUI_MusicPageManager : C4_ShopUI_BuyableObjectBaseManager<C4_
         GameObject newHolder = new GameObject();
         holderGameObjectList[row] = newHolder;
         // Rows step down from y = 622 by 316 per row, e.g. row 0 sits at 622 and row 2 at -10.
-        Vector3 targetLocalPosition = new Vector3(0f, (float)C4_ShopUI_Utility.GetWorldHeight(row, C4_ShopUI_Utility.DEFAULT_ROWHEIGHT), 0f);
-        newHolder.transform.parent = base.transform;
+        Vector3 targetLocalPosition = new Vector3(0f, C4_ShopUI_Utility.GetWorldHeight(row, C4_ShopUI_Utility.DEFAULT_ROWHEIGHT), 0f);
+        newHolder.transform.parent = transform;
         newHolder.transform.localPosition = targetLocalPosition;
-        GameObject newMusicPrefab = (GameObject)GameObject.Instantiate(this.musicPrefab, Vector3.zero, Quaternion.identity);
+        GameObject newMusicPrefab = GameObject.Instantiate(this.musicPrefab, Vector3.zero, Quaternion.identity);
         newMusicPrefab.transform.parent = newHolder.transform;
         // The prefab is offset 960 to the right inside its holder, so the holder's x of 0 marks
         // the row's left edge.

@@ -36,10 +36,10 @@ public class C4_ShopUI_PackagePageManager : C4_ShopUI_BuyableObjectBaseManagerWi
      
         GameObject newHolder = new GameObject();
         holderGameObjectList[row] = newHolder;
-        Vector3 targetLocalPosition = new Vector3(0f, (float)C4_ShopUI_Utility.GetWorldHeight(row), 0f);
-        newHolder.transform.parent = base.transform;
+        Vector3 targetLocalPosition = new Vector3(0f, C4_ShopUI_Utility.GetWorldHeight(row), 0f);
+        newHolder.transform.parent = transform;
         newHolder.transform.localPosition = targetLocalPosition;
-        GameObject packagePrefab = (GameObject)GameObject.Instantiate(packagePrefabExcludeSongIcon, Vector3.zero, Quaternion.identity);
+        GameObject packagePrefab = GameObject.Instantiate(packagePrefabExcludeSongIcon, Vector3.zero, Quaternion.identity);
         packagePrefab.transform.parent = newHolder.transform;
         packagePrefab.transform.localPosition = new Vector3(960f, 0f, 1f);
         C4_ShopUI_PackageHolderManager packageHolderManager = packagePrefab.GetComponent<C4_ShopUI_PackageHolderManager>();
@@ -54,7 +54,7 @@ public class C4_ShopUI_PackagePageManager : C4_ShopUI_BuyableObjectBaseManagerWi
 
         for (int i = 0; i < concreteBuyableScriptableObject.songDataList.Length; i++)
         {
-            GameObject songIcon = (GameObject)GameObject.Instantiate(songIconPrefab, Vector3.zero, Quaternion.identity);
+            GameObject songIcon = GameObject.Instantiate(songIconPrefab, Vector3.zero, Quaternion.identity);
             songIcons[i] = songIcon;
             songIcon.transform.parent = newHolder.transform;
             // Icons sit 220 apart starting at x = 149, e.g. the fourth icon is at 809; z = -5 puts

@@ -151,7 +151,7 @@ public class CFP_AvatorView : MonoBehaviour {
 				Destroy(Avator.gameObject);
 				Destroy(Avator);
 			}
-			GameObject newOne = Instantiate(sfLoadAsynOp.obj) as GameObject;
+			GameObject newOne = Instantiate(sfLoadAsynOp.obj);
 			newOne.transform.parent = this.transform;
 			newOne.transform.localPosition = Vector3.zero;
 			newOne.transform.localScale = Vector3.one;
@@ -191,7 +191,7 @@ public class CFP_AvatorView : MonoBehaviour {
 			{
 				Destroy(Title);
 			}
-			Title = Instantiate(sfLoadAsynOp.obj) as GameObject;
+			Title = Instantiate(sfLoadAsynOp.obj);
 			Title.transform.parent = this.transform;
 			Title.transform.localScale = Vector3.one;
 			CAvatorParts parts = Title.GetComponent<CAvatorParts>();
@@ -235,7 +235,7 @@ public class CFP_AvatorView : MonoBehaviour {
 			{
 				Destroy(Background);
 			}
-			Background = Instantiate(sfLoadAsynOp.obj) as GameObject;
+			Background = Instantiate(sfLoadAsynOp.obj);
 			Background.transform.parent = this.transform;
 			Background.transform.localScale = Vector3.one;
 
@@ -271,7 +271,7 @@ public class CFP_AvatorView : MonoBehaviour {
 			{
 				Destroy(Front);
 			}
-			Front = Instantiate(sfLoadAsynOp.obj) as GameObject;
+			Front = Instantiate(sfLoadAsynOp.obj);
 			Front.transform.parent = this.transform;
 			Front.transform.localScale = Vector3.one;
 
