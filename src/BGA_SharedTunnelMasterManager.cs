@@ -109,7 +109,6 @@ public class BGA_SharedTunnelMasterManager : CSingleton<BGA_SharedTunnelMasterMa
     {
         if (!takeDamageisLocking)
             StartCoroutine(flashToRedAndFadeOutOverTime());
-        return;
     }
 
     // Use this for initialization
