@@ -316,8 +316,7 @@ public class CDnxServer : CSingletonGlobal<CDnxServer>
                                     v.Finished = true;
                                     CGlobalMgr.SaveMgr.saveData.PlayerInfo.FullVersion = CGlobalMgr.SaveMgr.saveData.PlayerInfo.FULL;
                                     CGlobalMgr.SaveMgr.Save();
-                                    var messs = CMultiLangMgr.getString("_mess_code_added_premium");
-                                    CUILayer.MessageBoxOK(messs);
+                                    CUILayer.MessageBoxOK(CMultiLangMgr.getString("_mess_code_added_premium"));
                                     break;
                                 default:
                                     break;
