@@ -37,7 +37,7 @@ public class CSlider : MonoBehaviour {
 	bool InControl = false;
 	Vector3 originMousePos;
 	Vector3 originButtonPos;
-	Vector3 ButtonBtnPos;
+	Vector3 ButtonTargetPos;
 
 	// Use this for initialization
 	void Start () {
@@ -79,7 +79,7 @@ public class CSlider : MonoBehaviour {
 	/// </summary>
 	void Update() {
 		if(!InControl) {
-			ButtonNode.transform.localPosition = Vector3.Lerp(ButtonNode.transform.localPosition, ButtonBtnPos, 10 * Time.deltaTime);
+			ButtonNode.transform.localPosition = Vector3.Lerp(ButtonNode.transform.localPosition, ButtonTargetPos, 10 * Time.deltaTime);
 		}
 	}
 
@@ -98,7 +98,7 @@ public class CSlider : MonoBehaviour {
 	public void SetIndex(int index) {
 		lastIndex = index;
 		// Target x of the knob for this stop; Update moves it there over the next frames.
-		ButtonBtnPos = new Vector3(width / (NumberOfNode - 1) * index, 0, 0);
+		ButtonTargetPos = new Vector3(width / (NumberOfNode - 1) * index, 0, 0);
 
 		for(int i = 0; i < CaptionList.Length; i ++) {
 			CaptionList[i].SetActive(false);
